@@ -150,9 +150,9 @@ public class RMLauncher : MonoBehaviour
 
     IEnumerator CopyDirectory()
     {
-        if (!File.Exists(Launcher_Path + "/VelraRix/RMlauncher"))
+        if (!File.Exists(Launcher_Path + "/VelraRix/RMLauncher"))
         {
-            System.IO.Directory.CreateDirectory(Launcher_Path + "/VelraRix/RMlauncher");
+            System.IO.Directory.CreateDirectory(Launcher_Path + "/VelraRix/RMLauncher");
         }
         UnityWebRequest request = new UnityWebRequest(Download_new_Launcher, UnityWebRequest.kHttpVerbGET);
         request.downloadHandler = new DownloadHandlerFile(Launcher_Path + "/VelraRix/RMLauncher/Launcher.zip");
