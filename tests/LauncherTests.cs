@@ -52,13 +52,18 @@ public class LauncherTests
         }
     }
 
+    void AssertPlayerFile(string version)
+    {
+        string player = File.ReadAllText(VelraRix + "rzz/player.rzz");
+        Assert.Contains("\"Version_Launcher\":\"" + version + "\"", player);
+        Assert.Contains("\"New_Launcher\":false", player);
+    }
+
     [Fact]
     public void FirstStartSavesThePlayerAndShowsTheNewVersionMessage()
     {
         Assert.Equal("Version 1.0 | Current Version | \nNew version message: shown | Games button: hidden\n", LaunchWithSite(""));
-        string player = File.ReadAllText(VelraRix + "rzz/player.rzz");
-        Assert.Contains("\"Version_Launcher\":\"1.0\"", player);
-        Assert.Contains("\"New_Launcher\":false", player);
+        AssertPlayerFile("1.0");
         Assert.Empty(Directory.GetFiles(VelraRix + "RMLauncher", "LauncherVersion.*", SearchOption.AllDirectories));
     }
 
@@ -67,9 +72,7 @@ public class LauncherTests
     {
         string output = LaunchWithSite("DownloadNewVersion\n");
         Assert.EndsWith("Version 1.1 | Current Version | \nNew version message: hidden | Games button: shown\n", output);
-        string player = File.ReadAllText(VelraRix + "rzz/player.rzz");
-        Assert.Contains("\"Version_Launcher\":\"1.1\"", player);
-        Assert.Contains("\"New_Launcher\":false", player);
+        AssertPlayerFile("1.1");
         Assert.True(File.Exists(VelraRix + "RMLauncher/VelraRix-Test/RMLauncher.exe"));
         Assert.Empty(Directory.GetFileSystemEntries(VelraRix + "temp"));
     }
