@@ -34,8 +34,11 @@ static class Program
         launcher.Social_3 = "https://www.youtube.com/";
         player.Version_Launcher = "1.0";
 
-        launcherObject.SendMessage("Start");
+        // As the engine does: Awake on each object, then Start; it fixes no order between objects, here the player's Start comes first.
+        launcherObject.SendMessage("Awake");
+        playerObject.SendMessage("Awake");
         playerObject.SendMessage("Start");
+        launcherObject.SendMessage("Start");
         Show(launcher);
 
         // Each line is the name of the method that a button's OnClick calls.

@@ -34,8 +34,8 @@ public class RMLauncher : MonoBehaviour
     public string Social_2;
     public string Social_3;
 
-    // Start is called before the first frame update
-    void Start()
+    // Awake is called before any Start, so _player is set when the Player's Start calls AfterStart
+    void Awake()
     {
         Kb.text = "Current Version";
         Screen.SetResolution(1920, 1080, false);
@@ -161,6 +161,10 @@ public class RMLauncher : MonoBehaviour
         yield return request.SendWebRequest();
         if (New_Download.result == UnityWebRequest.Result.Success)
         {
+           if (Directory.Exists(Launcher_Path + "/VelraRix/RMLauncher/VelraRix-Test"))
+           {
+               System.IO.Directory.Delete(Launcher_Path + "/VelraRix/RMLauncher/VelraRix-Test", true);
+           }
            ZipFile.ExtractToDirectory(Launcher_Path + "/VelraRix/RMLauncher/Launcher.zip", Launcher_Path + "/VelraRix/RMLauncher");
            ZipFile.ExtractToDirectory(Launcher_Path + "/VelraRix/RMLauncher/VelraRix-Test/UnityDll.zip", Launcher_Path + "/VelraRix/RMLauncher/VelraRix-Test");
            ZipFile.ExtractToDirectory(Launcher_Path + "/VelraRix/RMLauncher/VelraRix-Test/RMLauncher_Data/sharedassets0.assets.resS.zip", Launcher_Path + "/VelraRix/RMLauncher/VelraRix-Test/RMLauncher_Data");

@@ -67,13 +67,20 @@ public class LauncherTests
         Assert.Empty(Directory.GetFiles(VelraRix + "RMLauncher", "LauncherVersion.*", SearchOption.AllDirectories));
     }
 
-    [Fact]
-    public void DownloadNewVersionInstallsTheUpdateAndStartsIt()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void DownloadNewVersionInstallsTheUpdateAndStartsIt(bool installedByAnEarlierUpdate)
     {
+        if (installedByAnEarlierUpdate)
+        {
+            Directory.CreateDirectory(VelraRix + "RMLauncher/VelraRix-Test");
+            File.WriteAllText(VelraRix + "RMLauncher/VelraRix-Test/RMLauncher.exe", "");
+        }
         string output = LaunchWithSite("DownloadNewVersion\n");
         Assert.EndsWith("Version 1.1 | Current Version | \nNew version message: hidden | Games button: shown\n", output);
         AssertPlayerFile("1.1");
-        Assert.True(File.Exists(VelraRix + "RMLauncher/VelraRix-Test/RMLauncher.exe"));
+        Assert.NotEqual(0, new FileInfo(VelraRix + "RMLauncher/VelraRix-Test/RMLauncher.exe").Length);
         Assert.Empty(Directory.GetFileSystemEntries(VelraRix + "temp"));
     }
 
