@@ -72,8 +72,7 @@ public class RMLauncher : MonoBehaviour
         if (request.result == UnityWebRequest.Result.Success)
         {
             ZipFile.ExtractToDirectory(Launcher_Path + "/VelraRix/RMLauncher/LauncherVersion.zip", Launcher_Path + "/VelraRix/RMLauncher");
-            string d = Launcher_Path + "/VelraRix/RMLauncher/VelraRix-main/LauncherVersion.txt";
-            ReadTextFile(d);
+            ReadTextFile(Launcher_Path + "/VelraRix/RMLauncher/VelraRix-main/LauncherVersion.txt");
         }
     }
 
